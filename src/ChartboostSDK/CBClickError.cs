@@ -1,0 +1,13 @@
+/*
+ * Lists the reasons why an ad click can fail.
+ */
+namespace ChartboostSDK
+{
+	public enum CBClickError
+	{
+		UriInvalid,
+		UriUnrecognized,
+		AgeGateFailure,
+		Internal
+	};
+}

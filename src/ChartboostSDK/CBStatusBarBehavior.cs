@@ -1,0 +1,12 @@
+/*
+ * Three ways for ads to treat the device status bar.
+ */
+namespace ChartboostSDK
+{
+	public enum CBStatusBarBehavior
+	{
+		Ignore,
+		RespectButtons,
+		Respect
+	}
+}

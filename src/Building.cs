@@ -966,7 +966,7 @@ public class Building : MonoBehaviour {
 	{
 			if(Singleton<ObjectivesManager>.Instance.CheckForObjectiveNoValidity())
 			{
-			if(Singleton<ObjectivesManager>.Instance.goals[Singleton<ObjectivesManager>.Instance.ObjectiveNo]._objectType == OBJECT_TYPE.FARM_PLANE_COST &&
+			if(Singleton<ObjectivesManager>.Instance.goals[Singleton<ObjectivesManager>.Instance.ObjectiveNo]._objectType == ObjectivesManager.ObjectivesInEachGoal.ObjectType.Other &&
 					Singleton<ObjectivesManager>.Instance.goals[Singleton<ObjectivesManager>.Instance.ObjectiveNo].buildingType == this.BuildingType)
 				{
 					Debug.Log("SEED_TYPE " + Singleton<ObjectivesManager>.Instance.goals[Singleton<ObjectivesManager>.Instance.ObjectiveNo].seedType);

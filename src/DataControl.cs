@@ -34,7 +34,7 @@ public class DataControl : Singleton<DataControl>
             Singleton<LevelManager>.Instance.ProfileName = "NONAME";
             Singleton<ObjectivesManager>.Instance.ObjectiveNo = 0;
             Singleton<ObjectivesManager>.Instance.CurrentObjectiveCount = 0;
-            Singleton<CastleManager>.Instance.CastleUpgradeLevel = 1;
+            Singleton<LevelManager>.Instance.CastleUpgradeLevel = 1;
             Singleton<LevelManager>.Instance.LevelNo = 1;
         }
 	}
@@ -126,7 +126,7 @@ public class DataControl : Singleton<DataControl>
 		xmlDoc.DocumentElement.AppendChild(elmData_CurrentObjectiveCount);	
 		
 		XmlElement elmData_CastleUpgradeLevel = xmlDoc.CreateElement("CastleUpgradeLevel");
-		elmData_CastleUpgradeLevel.SetAttribute("value",  Singleton<CastleManager>.Instance.CastleUpgradeLevel.ToString());
+		elmData_CastleUpgradeLevel.SetAttribute("value",  Singleton<LevelManager>.Instance.CastleUpgradeLevel.ToString());
 		xmlDoc.DocumentElement.AppendChild(elmData_CastleUpgradeLevel);
 
 		XmlElement elmData_ChainsawCount = xmlDoc.CreateElement("ChainsawCount");
@@ -249,9 +249,9 @@ public class DataControl : Singleton<DataControl>
 				}
 				else if (el.Name == "CastleUpgradeLevel")
 				{
-                    Debug.Log("CastleUpgradeLevelPreLoad :" + Singleton<CastleManager>.Instance.CastleUpgradeLevel);
-					Singleton<CastleManager>.Instance.CastleUpgradeLevel = int.Parse(el.GetAttribute("value"));
-                    Debug.Log("CastleUpgradeLevelPostLoad :" + Singleton<CastleManager>.Instance.CastleUpgradeLevel);
+                    Debug.Log("CastleUpgradeLevelPreLoad :" + Singleton<LevelManager>.Instance.CastleUpgradeLevel);
+					Singleton<LevelManager>.Instance.CastleUpgradeLevel = int.Parse(el.GetAttribute("value"));
+                    Debug.Log("CastleUpgradeLevelPostLoad :" + Singleton<LevelManager>.Instance.CastleUpgradeLevel);
 				}
 				else if (el.Name == "ChainsawCount")
 				{

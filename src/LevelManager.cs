@@ -768,7 +768,7 @@ public class LevelManager : Singleton<LevelManager>
 
                         if (Singleton<ObjectivesManager>.Instance.CheckForObjectiveNoValidity())
                         {
-                            if (Singleton<ObjectivesManager>.Instance.goals[Singleton<ObjectivesManager>.Instance.ObjectiveNo]._objectType == ObjectivesManager.ObjectiveType.Building && Singleton<ObjectivesManager>.Instance.goals[Singleton<ObjectivesManager>.Instance.ObjectiveNo].buildingType == building.BuildingType)
+                            if (Singleton<ObjectivesManager>.Instance.goals[Singleton<ObjectivesManager>.Instance.ObjectiveNo]._objectType == ObjectivesManager.ObjectivesInEachGoal.ObjectType.Building && Singleton<ObjectivesManager>.Instance.goals[Singleton<ObjectivesManager>.Instance.ObjectiveNo].buildingType == building.BuildingType)
                             {
                                 Debug.Log("BuildingType " + Singleton<ObjectivesManager>.Instance.goals[Singleton<ObjectivesManager>.Instance.ObjectiveNo].buildingType);
                                 Singleton<ObjectivesManager>.Instance.CurrentObjectiveCount += Singleton<ObjectivesManager>.Instance.goals[Singleton<ObjectivesManager>.Instance.ObjectiveNo].increamenter;

@@ -17,7 +17,7 @@ public class RewardAnimation : Singleton<RewardAnimation>
 
     }
 
-    public void EnableRewardAnimation(UIInfo ui, int tag, bool isWildTree)
+    public void EnableRewardAnimation(UIInfo ui, int tag, bool isWildTree = false)
     {
         Debug.Log("Rewardddd");
         uiinfo = ui;

@@ -1,0 +1,9 @@
+using UnityEngine.SceneManagement;
+
+public static class LoadingScreenManager {
+
+	public static void LoadScene(int buildIndex)
+	{
+		SceneManager.LoadScene(buildIndex);
+	}
+}

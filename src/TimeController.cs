@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class TimeController : MonoBehaviour {
+
+	public static float deltaTime;
+	public static double timeAfterLastRun;
+
+	// Runs before the buildings update, so every running timer catches up with the time the game was closed
+	void Update () {
+		deltaTime = Time.deltaTime + (float)timeAfterLastRun;
+	}
+}

@@ -6,6 +6,10 @@ public class GirlAnimationController : Singleton<GirlAnimationController> {
 
 	public Animator objectAnimator;
 	public string[] AnimationFlags;
+	void Start () {
+		StartAnimation ();
+	}
+
 	public void StartAnimation()
 	{
 		StartCoroutine(Animate ());

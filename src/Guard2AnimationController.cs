@@ -9,7 +9,7 @@ public class Guard2AnimationController : Singleton<Guard2AnimationController> {
 	public string[] AnimationFlags;
 	public SpriteRenderer objectRenderer;
 	void Start () {
-		
+		StartAnimation ();
 	}
 	
 	// Update is called once per frame

@@ -11,6 +11,10 @@ public class GuardAnimationController : Singleton<GuardAnimationController> {
 	public string[] AnimationFlags;
 	public SpriteRenderer objectRenderer;
 
+	void Start () {
+		StartAnimation ();
+	}
+
 	//starts the animation coroutine
 	public void StartAnimation()
 	{

@@ -11,6 +11,11 @@ public class Hover : Singleton<Hover>
 		spriteRederer = this.GetComponent<SpriteRenderer>();
 	}
 
+	void Update()
+	{
+		FollowMouse();
+	}
+
 	void FollowMouse()
 	{
 		if (spriteRederer.enabled)

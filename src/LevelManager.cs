@@ -696,6 +696,7 @@ public class LevelManager : Singleton<LevelManager>
         b.baseTiles[0].IsEmpty = true;
         b.baseTiles[0].isReserved = false;
         b.baseTiles[0].occupiedBy = null;
+        b.baseTiles[0].GetComponent<PolygonCollider2D>().enabled = true;
         b.baseTiles.RemoveAt(0);
         Destroy(b.gameObject);
         Singleton<LevelManager>.Instance.shortClick = false;

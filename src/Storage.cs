@@ -189,6 +189,7 @@ public class Storage : Singleton<Storage>
                     int category = int.Parse(e.GetAttribute("CategoryType"));
                     BuildingAdd(type, level, quantity, category);
                     StorageItemsList.Add(StorageBuildingsPrefabs[type].GetComponent<StorageItem>());
+                    StorageBuildingsPrefabs[type].GetComponent<StorageItem>().QuantityCount = quantity;
                 }
             }
         }
@@ -234,16 +235,19 @@ public class Storage : Singleton<Storage>
          if (categoryType == 1)
          {
               si = BuildingStorageParent.transform.Find(name).GetComponent<StorageItem>();
+              si.QuantityCount = quantity;
               si.QuantityText.text = quantity.ToString();
          }
          else if (categoryType == 2)
          {
               si = DecorStorageParent.transform.Find(name).GetComponent<StorageItem>();
+              si.QuantityCount = quantity;
              si.QuantityText.text = quantity.ToString();
          }
          else if (categoryType == 3)
          {
              si = PlantStorageParent.transform.Find(name).GetComponent<StorageItem>();
+             si.QuantityCount = quantity;
             si.QuantityText.text = quantity.ToString();
          }
     }
@@ -335,6 +339,7 @@ public class Storage : Singleton<Storage>
     public void Confirm()
     {
         _si.QuantityCount -= count;
+        StorageItemsList[index].QuantityCount = _si.QuantityCount;
         Singleton<LevelManager>.Instance.AddCoins(price);
         ResetValues();
         if (_si.QuantityCount <= 0)

@@ -297,7 +297,7 @@ public class TowerBtn : MonoBehaviour
     /// The value is split into whole days, hours, minutes and seconds, and only the largest
     /// non-zero unit is shown, plus the next smaller one if that is not zero. For example, 3725
     /// gives 0 days, 1 hour, a remainder of 125, 2 minutes and 5 seconds, so the result is "1
-    /// hours2 mins" and the seconds are dropped.
+    /// hours 2 mins" and the seconds are dropped.
     /// </summary>
     public static string SecToString(int sec)
     {
@@ -329,16 +329,16 @@ public class TowerBtn : MonoBehaviour
 
         if (days > 0)
         {
-            // Units are joined with no space, so 90000 seconds gives "1 days1 hours".
-            return days.ToString() + " days" + (hours != 0 ? hours.ToString() + " hours" : string.Empty);
+            // Units are joined with a space, so 90000 seconds gives "1 days 1 hours".
+            return days.ToString() + " days" + (hours != 0 ? " " + hours.ToString() + " hours" : string.Empty);
         }
         else if (hours > 0)
         {
-            return hours.ToString() + " hours" + (minutes != 0 ? minutes.ToString() + " mins" : string.Empty);
+            return hours.ToString() + " hours" + (minutes != 0 ? " " + minutes.ToString() + " mins" : string.Empty);
         }
         else if (minutes > 0)
         {
-            return minutes.ToString() + " mins" + (seconds != 0 ? seconds.ToString() + " sec" : string.Empty);
+            return minutes.ToString() + " mins" + (seconds != 0 ? " " + seconds.ToString() + " sec" : string.Empty);
         }
         else
         {

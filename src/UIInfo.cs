@@ -276,7 +276,7 @@ public class UIInfo : Singleton<UIInfo> {
 	public void UpgradeBuilding(UIInfo ui){
 
 		Debug.Log ("Gems :" + Singleton<LevelManager>.Instance.Gems);
-		bool isOKUpgrade = Singleton<LevelManager>.Instance.CheckGemsAvailibility(building.UpgradeBuildingCost);
+		bool isOKUpgrade = Singleton<LevelManager>.Instance.CheckCoinsAvailibility(building.UpgradeBuildingCost);
 		if(isOKUpgrade){
 			RewardAnimation.Instance.EnableRewardAnimation (ui, 2, false);
 			building.UpgradeTimeLeft = building.UpgradeTimeTotal;
@@ -419,7 +419,7 @@ public class UIInfo : Singleton<UIInfo> {
 
 	public void CleanUpButtonClick(UIInfo ui){
 
-		bool isOKCleanup = Singleton<LevelManager>.Instance.CheckGemsAvailibility (building.MaintainBuildingCost);
+		bool isOKCleanup = Singleton<LevelManager>.Instance.CheckGemsAvailibility (building.CleanupBuildingCost);
 		if (isOKCleanup) {
 			Singleton<LevelManager>.Instance.AddHappiness (ui.building.HapinessReward, ui.building.CategoryType);
 			Singleton<LevelManager>.Instance.SubstractGems(ui.building.CleanupBuildingCost);

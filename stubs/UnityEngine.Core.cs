@@ -563,7 +563,13 @@ namespace UnityEngine
             bool more;
             try { more = co.routine.MoveNext(); }
             catch (Exception e) { LogException(e); more = false; }
-            if (!more) { co.done = true; return; }
+            if (!more)
+            {
+                co.done = true;
+                foreach (var w in coroutines.ToArray())
+                    if (ReferenceEquals(w.waitFor, co) && !Stopped(w)) Step(w);
+                return;
+            }
             switch (co.routine.Current)
             {
                 case WaitForSeconds w: co.waitUntil = time + w.seconds; break;
@@ -572,13 +578,17 @@ namespace UnityEngine
             }
         }
 
+        static bool Stopped(Coroutine co)
+        {
+            if (!co.done && (co.owner.destroyed || co.gen != co.owner.routineGen)) co.done = true;
+            return co.done;
+        }
+
         internal static void RunCoroutines()
         {
             foreach (var co in coroutines.ToArray())
             {
-                if (co.done) continue;
-                if (co.owner.destroyed || co.gen != co.owner.routineGen) { co.done = true; continue; }
-                if (co.frame == frame) continue;
+                if (Stopped(co) || co.frame == frame) continue;
                 if (co.waitFor != null ? !co.waitFor.done : co.waitUntil >= 0 && time + 1e-5 < co.waitUntil) continue;
                 Step(co);
             }

@@ -1203,8 +1203,6 @@ public class LevelManager : Singleton<LevelManager>
         document.gameObject.SetActive(true); ;
         UIInfo uiInfo = selectedBuildingObject.uiInfo;
         Singleton<RewardAnimation>.Instance.EnableRewardAnimation(uiInfo, 13);
-        Debug.Log("Saved2");
-        Singleton<DataControl>.Instance.SaveGame();
         _BuildingStatus = BuildingStatus.CanPick;
         if (Singleton<LevelManager>.Instance.CheckIfInTutorialPhase())
         {
@@ -1212,6 +1210,8 @@ public class LevelManager : Singleton<LevelManager>
             Singleton<LevelManager>.Instance.constructionButton.GetComponent<Button>().interactable = true;
             Singleton<LevelManager>.Instance.CancelPlacementButton.interactable = true;
         }
+        Debug.Log("Saved2");
+        Singleton<DataControl>.Instance.SaveGame();
     }
     public void LoadFarmPlanes(GameObject g, int seedType)
     {

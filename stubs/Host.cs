@@ -225,6 +225,8 @@ public static class Host
         if (EventSystem.current != null) EventSystem.current.currentSelectedGameObject = buttonGo;
         uiUnder = buttonGo;
         try { b.onClick.Invoke(); } catch (Exception e) { Engine.LogException(e); }
+        // Unity handles a click inside a frame and destroys at that frame's end, before any later Invoke.
+        if (!Engine.inFrame) { Engine.ProcessDestroys(); Engine.Compact(); }
         return true;
     }
 

@@ -355,6 +355,7 @@ public class Storage : Singleton<Storage>
         Debug.Log("Quantityy : " + si.QuantityCount + "/ " + si.name);
         CloseConfirmationPopup();
         SaveStorage();
+        Singleton<DataControl>.Instance.SaveGame();
     }
 
     public void ResetValues()

@@ -644,6 +644,7 @@ public class LevelManager : Singleton<LevelManager>
             BoxCollider2D col = selectedBuildingObject.GetComponent<BoxCollider2D>();
             col.offset = new Vector2(col.offset.x * -1, col.offset.y);
         }
+        Singleton<DataControl>.Instance.SaveGame();
         Singleton<SoundController>.Instance.TapSound();
     }
     public void PanelEnable(GameObject obj)

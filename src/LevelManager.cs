@@ -1452,7 +1452,8 @@ public class LevelManager : Singleton<LevelManager>
                 if (CheckForMaxLevel())
                     fillValueLessGreater = (float)CurrentXP / (float)Constants.TARGET_FOR_EACH_LEVEL[LevelNo];
                 Debug.Log("fillValueLessGreater : " + fillValueLessGreater);
-                UnlockItems();
+                if (CheckForMaxLevel())
+                    UnlockItems();
             }
             xpBar.fillAmount = fillValueLessGreater;
             SetHappiness();

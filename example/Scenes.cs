@@ -299,7 +299,7 @@ public static class Scenes
             "plantationHappinessImage", Im(happy, "PlantationSmiley"));
         Bt(happy, "Close", pmg.DisableHappinessPopup);
         Set(pmg, "HappinessPopupGO", happy);
-        Bt(top, "HappinessBtn", pmg.EnableHappinessPopup);
+        Bt(top, "HappinessBtn", pmg.EnableHappinessPopup).onClick.AddListener(lm.CheckSatisfactionLevel);
 
         cr.nameField = In(prof, "NameField");
         cr.nameField.interactable = false;

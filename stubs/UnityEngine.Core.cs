@@ -257,11 +257,29 @@ namespace UnityEngine
             objects.Clear(); updaters.Clear(); pendingStart.Clear(); destroyQueue.Clear(); coroutines.Clear(); invokes.Clear();
             Camera.all.Clear();
             buildList = null; building = inFrame = dirty = false; frame = 0; time = 0; dt = 0;
+            foreach (var (f, v) in statics) f.SetValue(null, v is Array a ? a.Clone() : v);
+        }
+
+        static readonly HashSet<Assembly> scriptAssemblies = new HashSet<Assembly>();
+        static readonly List<(FieldInfo f, object v)> statics = new List<(FieldInfo, object)>();
+
+        /// <summary>The first time a script assembly's component appears, records its static fields' first values; Clear puts them back, as a new player process starts with them.</summary>
+        static void SeeAssembly(Assembly asm)
+        {
+            if (asm == typeof(Engine).Assembly || !scriptAssemblies.Add(asm)) return;
+            foreach (var t in asm.GetTypes())
+            {
+                if (t.ContainsGenericParameters) continue;
+                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+                foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!f.IsLiteral && !f.IsInitOnly) statics.Add((f, f.GetValue(null) is Array a ? a.Clone() : f.GetValue(null)));
+            }
         }
 
         internal static TypeInfo Info(Type type)
         {
             if (infos.TryGetValue(type, out var ti)) return ti;
+            SeeAssembly(type.Assembly);
             ti = new TypeInfo();
             MethodInfo M(string n)
             {

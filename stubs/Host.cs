@@ -26,7 +26,7 @@ public static class Host
         if (Echo) Console.WriteLine(line);
     }
 
-    /// <summary>Fresh world: every object (DontDestroyOnLoad ones and prefabs too), scenes, time, input, ads, PlayerPrefs cache and log.</summary>
+    /// <summary>Fresh world: every object (DontDestroyOnLoad ones and prefabs too), the scripts' static fields, scenes, time, input, ads, PlayerPrefs cache and log.</summary>
     public static void Reset()
     {
         Unload(true);
@@ -142,6 +142,16 @@ public static class Host
     public static void PressKey(KeyCode k) => Input.down.Add(k);
     public static void HoldKey(KeyCode k, bool held) { if (held) Input.held.Add(k); else Input.held.Remove(k); }
     public static void SetPointer(Vector3 screenPos) => Input.mousePosition = screenPos;
+
+    /// <summary>Fingers on the screen (screen positions) from the next frame on, none lifts them all; each one's deltaPosition is its move since the last call, and it holds still after that frame.</summary>
+    public static void SetTouches(params Vector2[] positions)
+    {
+        var old = Input.touches;
+        var now = new Touch[positions.Length];
+        for (int i = 0; i < now.Length; i++)
+            now[i] = new Touch { position = positions[i], deltaPosition = i < old.Length ? positions[i] - old[i].position : Vector2.zero };
+        Input.touches = now;
+    }
 
     static bool Hit(GameObject g)
     {

@@ -32,15 +32,20 @@ namespace UnityEngine
     {
         internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
         internal static bool mouseHeld, mouseUp;
+        internal static Touch[] touches = new Touch[0];
         public static Vector3 mousePosition { get; internal set; }
-        public static int touchCount => 0;
-        public static Touch GetTouch(int index) => default;
+        public static int touchCount => touches.Length;
+        public static Touch GetTouch(int index) => touches[index];
         public static bool GetKey(KeyCode key) => held.Contains(key) || down.Contains(key);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
         public static bool GetMouseButton(int button) => button == 0 && mouseHeld;
         public static bool GetMouseButtonUp(int button) => button == 0 && mouseUp;
-        internal static void EndFrame() { down.Clear(); mouseUp = false; }
-        internal static void Clear() { held.Clear(); down.Clear(); mouseHeld = mouseUp = false; mousePosition = Vector3.zero; }
+        internal static void EndFrame()
+        {
+            down.Clear(); mouseUp = false;
+            for (int i = 0; i < touches.Length; i++) touches[i].deltaPosition = Vector2.zero;
+        }
+        internal static void Clear() { held.Clear(); down.Clear(); mouseHeld = mouseUp = false; mousePosition = Vector3.zero; touches = new Touch[0]; }
     }
 
     public static class Screen

@@ -7,17 +7,11 @@ using Xunit;
 
 public class BuildingJobsTests
 {
-    // A new game. Host.Reset does not clear the game's static fields, so values a game earlier in this
-    // process left behind (XP, happiness, farm planes) are zeroed as a fresh start of the app would have them.
+    // A new game on a fresh data folder, or the game saved in the folder.
     static LevelManager NewGame(string folder = null)
     {
         Play.StartMain(folder);
-        var lm = Play.LM;
-        lm.CurrentXP = 0;
-        lm.Happiness = 0;
-        lm.FarmPlaneCount = 0;
-        lm.BuildingTotalHappiness = lm.DecorationTotalHappiness = lm.PlantationTotalHappiness = 0;
-        return lm;
+        return Play.LM;
     }
 
     static Text Txt(Component c, string path) => c.transform.Find(path).GetComponent<Text>();

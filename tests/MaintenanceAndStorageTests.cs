@@ -10,13 +10,9 @@ public class MaintenanceAndStorageTests
 {
     static Storage St => Singleton<Storage>.Instance;
 
-    // A new game past the tutorial. A new game is a fresh launch, but the game keeps its totals (farm planes,
-    // XP, happiness) in static fields that one test process would carry over from the previous test.
+    // A new game past the tutorial.
     static string NewGame()
     {
-        foreach (var t in new[] { typeof(LevelManager), typeof(ObjectivesManager) })
-            foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                if (f.FieldType.IsValueType) f.SetValue(null, Activator.CreateInstance(f.FieldType));
         var folder = Play.StartMain();
         Play.FinishTutorial();
         return folder;

@@ -61,7 +61,7 @@ public static class Play
         Assert.True(Click("ConstructionButton"), "construction button");
         var tb = Tower(type);
         var cat = tb.CategoryType;
-        if (cat != 1) Click("SelectionPanel/CategoryBtn" + (cat - 1));
+        Click("SelectionPanel/CategoryBtn" + (cat - 1));
         Assert.True(Host.TapButton(tb.gameObject), "tower " + type);
         Host.Tap(tile.gameObject);
         Assert.True(Click("PlacingObjectPanel/PlaceBtn"), "place");

@@ -10,20 +10,9 @@ public class ProgressTests
     static LevelManager LM => Play.LM;
     static ObjectivesManager OM => Singleton<ObjectivesManager>.Instance;
 
-    // Starts Main on the folder (new game when null) as a fresh process would: the game's static
-    // fields (XP, happiness totals, farm-plane count, objective progress) start at zero, not at the
-    // values an earlier test in this process left behind.
-    static string Start(string folder = null)
-    {
-        foreach (var t in new[] { typeof(LevelManager), typeof(ObjectivesManager) })
-            foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.NonPublic))
-                if (f.FieldType == typeof(int) || f.FieldType == typeof(string)) f.SetValue(null, null);
-        return Play.StartMain(folder);
-    }
-
     static string NewGame()
     {
-        var folder = Start();
+        var folder = Play.StartMain();
         Play.FinishTutorial();
         return folder;
     }
@@ -36,7 +25,7 @@ public class ProgressTests
     public void CuttingATreeSpendsChainsawsGivesXpAndFreesItsTileAlsoAfterARestart()
     {
         var folder = NewGame();
-        Start(folder); // trees now come from TreeStorage.dat, which turns their tiles' colliders off
+        Play.StartMain(folder); // trees now come from TreeStorage.dat, which turns their tiles' colliders off
         int trees = LM.TreesRoot.transform.childCount, saws = LM.ChainsawCount, xp = LM.CurrentXP;
         var tree = FirstTree();
         var tile = tree.baseTiles[0];
@@ -54,7 +43,7 @@ public class ProgressTests
         Assert.Equal(tile, well.baseTiles[0]);
         Host.Run(0.2f); // the save that follows a placement
 
-        Start(folder);
+        Play.StartMain(folder);
         Assert.Equal(trees - 1, LM.TreesRoot.transform.childCount);
         Assert.Equal(saws - 1, LM.ChainsawCount);
         NoExceptions();
@@ -78,7 +67,7 @@ public class ProgressTests
         Assert.True(Play.Click("ChainsawPurchasePopup/Close"));
         Assert.False(Play.UI("ChainsawPurchasePopup").activeSelf);
 
-        Start(folder);
+        Play.StartMain(folder);
         Assert.Equal(gems - 8, LM.Gems);
         Assert.Equal(saws + 25, LM.ChainsawCount);
     }
@@ -157,7 +146,7 @@ public class ProgressTests
         Assert.Equal("LV 24 MAX", Txt("ProfilePanel/Level"));
         NoExceptions();
 
-        Start(folder);
+        Play.StartMain(folder);
         Assert.Equal("LV 24 MAX", Txt("TopBar/LevelNo"));
         Assert.False(Play.UI("LevelUpPopup").activeSelf);
     }
@@ -165,7 +154,7 @@ public class ProgressTests
     [Fact]
     public void BuildingAndHarvestingWhatTheGoalsAskCompletesThemAndPaysTheirRewards()
     {
-        Start();
+        Play.StartMain();
         var farm = Play.FinishTutorial();
         Assert.True(Play.Click("ObjectiveButton"));
         Assert.Equal("Objective 1:", Txt("ObjectivesPanel/ObjectiveCount"));
@@ -246,7 +235,7 @@ public class ProgressTests
         Assert.True(Play.Click("RightBottomButtons/ProfileButton"));
         Assert.Equal("Sam", field.text);
 
-        Start(folder);
+        Play.StartMain(folder);
         Assert.Equal("Sam", LM.ProfileName);
         Assert.Equal("Sam", Txt("TopBar/ProfileName"));
     }

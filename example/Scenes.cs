@@ -714,7 +714,6 @@ public static class Scenes
         for (int i = 0; i < 3; i++) Sp("Worker" + i, mw, "Workers/Maintainer");
         ui.DecomposedGO = dec;
         var coins = Sp("Coins", root, "UI/Coin", false);
-        coins.GetComponent<SpriteRenderer>().enabled = false;
         C<CoinManager>(coins).ui = ui;
         ui.coinsGO = coins;
 

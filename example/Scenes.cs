@@ -146,15 +146,6 @@ public static class Scenes
         if (g.GetComponent<RectTransform>() == null) g.AddComponent<RectTransform>();
     }
 
-    // A button inside a prefab acts on the instance that was clicked: the EventSystem's selected object
-    // (Host.TapButton selects it), as Unity's persistent calls are re-targeted to the copy by Instantiate.
-    static GameObject Sel(GameObject fallback)
-    {
-        var es = EventSystem.current;
-        var g = es != null ? es.currentSelectedGameObject : null;
-        return g != null && g.name == fallback.name ? g : fallback;
-    }
-
     static T Up<T>(GameObject g) where T : Component
     {
         for (var t = g.transform; t != null; t = t.parent)
@@ -168,7 +159,8 @@ public static class Scenes
     static Button Bp(GameObject p, string n, Action<UIInfo> a, bool interactable = true)
     {
         var b = Bt(p, n, null, interactable);
-        if (a != null) b.onClick.AddListener(() => a(Up<UIInfo>(Sel(b.gameObject))));
+        var ui = Up<UIInfo>(p);
+        b.onClick.AddListener(() => a(ui));
         return b;
     }
 
@@ -528,7 +520,7 @@ public static class Scenes
             C<Image>(g).sprite = Spr("Icons/" + (si >= 0 ? s.name : "Empty"));
             var b = C<Button>(g);
             var item = C<StorageItem>(g);
-            b.onClick.AddListener(() => Up<StorageItem>(Sel(g)).SellButtonClick());
+            b.onClick.AddListener(item.SellButtonClick);
             S(item, "quantityText", Tx(g, "Quantity", "0"), "itemType", type, "categoryType", si >= 0 ? s.cat : 1, "upgradeLevel", level,
                 "itemName", si < 0 ? "Slot " + k : k >= 36 ? s.name + " Lv 2" : s.name, "sellBuildingPrice", si >= 0 ? s.coins / 2 : 0,
                 "towerPrefab", si >= 0 ? lm.buildingObjects[type] : null, "blockSize", new Vector2(s.size, s.size));
@@ -640,12 +632,8 @@ public static class Scenes
         ui.treeCutCostText = tci.cutCostText;
         Bp(up, "CutBtn", u => u.CutTree(u));
         var buy = Bt(up, "BuyChainsawBtn", null);
-        C<PurchaseChainsawScript>(buy.gameObject);
-        buy.onClick.AddListener(() =>
-        {
-            var g = Sel(buy.gameObject);
-            Up<PurchaseChainsawScript>(g).EnablePopup(Up<UIInfo>(g));
-        });
+        var pcs = C<PurchaseChainsawScript>(buy.gameObject);
+        buy.onClick.AddListener(() => pcs.EnablePopup(ui));
         Bp(up, "Close", u => u.CloseUpgradeInfoPanel(false));
         S(b, "blockSize", Vector2.one, "buildingType", 50, "categoryType", 4, "buildingName", "Wild Tree", "treeCutCost", 1, "xpReward", 2);
         return root;

@@ -457,6 +457,7 @@ public static class Scenes
         Bt(lup, "OK", lum.OkClicked);
         var icons = G("UnlockIcons", canvas, false);
         var unlockables = new List<GameObject>();
+        var unlockAt = new List<(int unlock, GameObject g)>();
         foreach (var s in Specs)
         {
             var g = Im(icons, "Unlock" + s.type, "Icons/" + s.name).gameObject;
@@ -465,12 +466,22 @@ public static class Scenes
             iu.id = s.type;
             iu.name = s.name;
             unlockables.Add(g);
+            unlockAt.Add((s.unlock, g));
+        }
+        foreach (var c in Crops)
+        {
+            var g = Im(icons, "Unlock" + c.name, "CropPopup/" + c.name).gameObject;
+            RT(g);
+            C<ItemsUnlockedInfo>(g).name = c.name;
+            unlockAt.Add((c.unlock, g));
         }
         lum.levels = new LevelUpManager.UnlockAccToLevels[25];
         for (int n = 0; n < 25; n++)
         {
-            lum.levels[n] = new LevelUpManager.UnlockAccToLevels { itemsToUnlock = new GameObject[4] };
-            for (int j = 0; j < 4; j++) lum.levels[n].itemsToUnlock[j] = unlockables[(n + j) % unlockables.Count];
+            // What opens at level n comes first; the other slots rotate through the buildings.
+            var items = unlockAt.FindAll(x => x.unlock == n).ConvertAll(x => x.g);
+            while (items.Count < 4) items.Add(unlockables[(n + items.Count) % unlockables.Count]);
+            lum.levels[n] = new LevelUpManager.UnlockAccToLevels { itemsToUnlock = items.ToArray() };
         }
         S(lm, "LevelUpPopup", lup);
 

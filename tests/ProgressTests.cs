@@ -119,14 +119,22 @@ public class ProgressTests
         Assert.Equal(coins + 160, LM.Coins);
         Assert.Equal(gems + 1, LM.Gems);
         Assert.Equal("+160", Txt("LevelUpPopup/CoinReward"));
-        var items = Play.UI("LevelUpPopup").GetComponent<LevelUpManager>().levels[2].itemsToUnlock;
         for (int i = 0; i < 4; i++)
             Assert.Equal(i < 2, Play.UI("LevelUpPopup/Slot" + i).activeSelf);
-        Assert.Equal(items[0].GetComponent<ItemsUnlockedInfo>().name, Txt("LevelUpPopup/Slot0/Text"));
-        Assert.Equal(items[1].GetComponent<ItemsUnlockedInfo>().name, Txt("LevelUpPopup/Slot1/Text"));
+        Assert.Equal("Villa", Txt("LevelUpPopup/Slot0/Text"));
+        Assert.Equal("Market", Txt("LevelUpPopup/Slot1/Text"));
         Assert.True(Play.Click("LevelUpPopup/OK"));
         Assert.False(Play.UI("LevelUpPopup").activeSelf);
         Assert.Equal(coins + 160, LM.Coins);
+
+        // Two more presses pass level 2's target of 100: level 3 lists the Smithy and the Corn seed.
+        Host.PressKey(KeyCode.K);
+        Host.Frame();
+        Host.PressKey(KeyCode.K);
+        Host.Frame();
+        Assert.Equal(3, LM.LevelNo);
+        Assert.Equal("Smithy", Txt("LevelUpPopup/Slot0/Text"));
+        Assert.Equal("Corn", Txt("LevelUpPopup/Slot1/Text"));
     }
 
     [Fact]

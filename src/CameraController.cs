@@ -93,7 +93,7 @@ public class CameraController : Singleton<CameraController> {
 
                 if (isdoupleTouchOn==true){
 					Debug.Log("touchCount : "+Input.touchCount);
-					if (Input.touchCount==1)
+					if (Input.touchCount<=1)
 					{
 						isdoupleTouchOn=false;
 					}

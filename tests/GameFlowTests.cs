@@ -54,13 +54,16 @@ public class GameFlowTests
         Host.Frame();
     }
 
+    // Two fingers, the first of which also holds the mouse button, as on a device; both lift together.
     static void Pinch(float from, float to)
     {
+        Host.Press(Play.Tile(30, 30).gameObject);
         Host.SetTouches(new Vector2(640 - from / 2, 360), new Vector2(640 + from / 2, 360));
         Host.Frame();
         Host.SetTouches(new Vector2(640 - to / 2, 360), new Vector2(640 + to / 2, 360));
         Host.Frame();
         Host.SetTouches();
+        Host.Release();
         Host.Frame();
     }
 
@@ -255,6 +258,10 @@ public class GameFlowTests
         Assert.Equal(start.y - 0.8f, root.position.y, 3);
         Pinch(100, 102);
         Assert.Equal(4f, Camera.main.orthographicSize, 3);
+        // Once both fingers are up, a drag pans again.
+        Drag(200, -100);
+        Assert.Equal(start.x, root.position.x, 3);
+        Assert.Equal(start.y, root.position.y, 3);
 
         Assert.True(Play.Click("ConstructionButton"));
         Assert.True(Host.TapButton(Play.Tower(29).gameObject));

@@ -94,7 +94,9 @@ public class AdsController : MonoBehaviour {
 
         print("ReqAdmob");
         string adUnitId = "YOUR_ADMOB_INTERSTITIAL_AD_UNIT_ID";
-        // Create an interstitial.
+        // Release the previous interstitial, then create a new one.
+        if (interstitial != null)
+            interstitial.Destroy();
         interstitial = new InterstitialAd(adUnitId);
         // Create an empty ad request.
         AdRequest request = new AdRequest.Builder().Build();
@@ -113,7 +115,7 @@ public class AdsController : MonoBehaviour {
      ---------------------------------------------------------------------------*/
     public void ShowInterstitial()
     {
-        // When nothing is loaded yet, no new request is made from here.
+        // When nothing is loaded yet (say the last load failed), a new request is made from here.
         if (interstitial.IsLoaded())
         {
             print("tester123");
@@ -125,6 +127,7 @@ public class AdsController : MonoBehaviour {
         else
         {
             print("tester");
+            RequestInterstitial();
         }
     }
 

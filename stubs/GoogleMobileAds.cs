@@ -1,4 +1,4 @@
-// Stand-in for Google Mobile Ads (GoogleMobileAds.Api): interstitials that load at once and show once.
+// Stand-in for Google Mobile Ads (GoogleMobileAds.Api): interstitials that load at once (none while offline) and show once.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -22,9 +22,12 @@ namespace GoogleMobileAds.Api
     {
         bool loaded;
         public InterstitialAd(string adUnitId) { }
-        public void LoadAd(AdRequest request) => loaded = true;
+        /// <summary>Cleared by Host.Reset; a test may set it to have loads fail, as on a device offline.</summary>
+        public static bool offline { get; set; }
+        public void LoadAd(AdRequest request) => loaded = !offline;
         public bool IsLoaded() => loaded;
         public void Show() => loaded = false;
+        public void Destroy() => loaded = false;
     }
 
     public class AdFailedToLoadEventArgs : EventArgs

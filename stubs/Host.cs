@@ -36,6 +36,7 @@ public static class Host
         pointed = hover = down = uiUnder = null; focused = null; pendingDown = pendingUp = false;
         EventSystem.current = null;
         Advertisement.isInitialized = false;
+        GoogleMobileAds.Api.InterstitialAd.offline = false;
         PlayerPrefs.Clear();
         Resources.Clear();
         Graphic.fading.Clear();

@@ -220,6 +220,15 @@ public class GameFlowTests
         ads.ShowAd();
         Assert.Equal("Ad is not available", AdsController.videoResult);
         Assert.Equal(new[] { "tester123", "ReqAdmob" }, Host.Log);
+
+        // The next interstitial fails to load while offline; a later try asks again, so one shows once online.
+        GoogleMobileAds.Api.InterstitialAd.offline = true;
+        ads.ShowInterstitial();
+        GoogleMobileAds.Api.InterstitialAd.offline = false;
+        ads.ShowInterstitial();
+        Host.Log.Clear();
+        ads.ShowInterstitial();
+        Assert.Equal("tester123", Host.Log[0]);
     }
 
     [Fact]

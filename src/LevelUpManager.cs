@@ -73,7 +73,9 @@ public class LevelUpManager : Singleton<LevelUpManager>
         Singleton<LevelManager>.Instance.AddCoins(Constants.COIN_REWARD_FOR_EACH_LEVEL[levelNo]);
         Singleton<LevelManager>.Instance.AddGems(Constants.GEM_REWARD_FOR_EACH_LEVEL[levelNo]);
         // Only the first UNLOCK_ITEM_QUANTITY[levelNo] slots are filled and activated; later slots
-        // keep whatever state they already had.
+        // are hidden, so none shows an earlier level's item.
+        for (int i = 0; i < ItemsUnlocked.Length; i++)
+            ItemsUnlocked[i].transform.parent.gameObject.SetActive(false);
         for (int i = 0; i < Constants.UNLOCK_ITEM_QUANTITY[levelNo]; i++)
         {
             Debug.Log("i : " + i + "/ " + levelNo);

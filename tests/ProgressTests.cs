@@ -135,6 +135,15 @@ public class ProgressTests
         Assert.Equal(3, LM.LevelNo);
         Assert.Equal("Smithy", Txt("LevelUpPopup/Slot0/Text"));
         Assert.Equal("Corn", Txt("LevelUpPopup/Slot1/Text"));
+
+        // Level 4 shows four unlocked items and level 5 two: the last two slots are hidden again.
+        foreach (int level in new[] { 4, 5 })
+        {
+            Assert.True(Play.Click("LevelUpPopup/OK"));
+            while (LM.LevelNo < level) { Host.PressKey(KeyCode.K); Host.Frame(); }
+            Assert.True(Play.UI("LevelUpPopup/Slot3").activeSelf == (level == 4));
+        }
+        Assert.True(Play.UI("LevelUpPopup/Slot1").activeSelf && !Play.UI("LevelUpPopup/Slot2").activeSelf);
     }
 
     [Fact]

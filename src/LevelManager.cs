@@ -578,7 +578,10 @@ public class LevelManager : Singleton<LevelManager>
                 FarmPlaneCount--;
             Singleton<Storage>.Instance.AddItemsToStorageList(selectedBuildingObject.gameObject);
             Debug.Log("HapinessReward : " + selectedBuildingObject.uiInfo.building.HapinessReward);
-            Singleton<LevelManager>.Instance.AddHappiness(selectedBuildingObject.uiInfo.building.HapinessReward, selectedBuildingObject.CategoryType);
+            if (selectedBuildingObject.CategoryType == 1)
+                Singleton<LevelManager>.Instance.AddHappiness(selectedBuildingObject.uiInfo.building.HapinessReward, selectedBuildingObject.CategoryType);
+            else
+                Singleton<LevelManager>.Instance.SubstractHappiness(selectedBuildingObject.uiInfo.building.HapinessReward, selectedBuildingObject.CategoryType);
         }
         for (int i = selectedBuildingObject.baseTiles.Count - 1; i >= 0; i -= 1)
         {

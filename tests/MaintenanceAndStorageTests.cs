@@ -152,6 +152,13 @@ public class MaintenanceAndStorageTests
         Assert.Null(Find(3));
         Assert.Equal(1, Item("StorageItem03").QuantityCount);
         Assert.Equal("1", Item("StorageItem03").QuantityText.text);
+
+        // A decoration gave its happiness when placed, so storing it takes that back.
+        var fountain = Play.Build(31, Play.FreeTile(0));
+        Host.Run(4f);
+        happy = Play.LM.Happiness;
+        Store(fountain);
+        Assert.Equal(happy - 6, Play.LM.Happiness);
         Assert.DoesNotContain(Host.Log, l => l.Contains("Exception"));
     }
 

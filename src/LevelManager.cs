@@ -345,6 +345,8 @@ public class LevelManager : Singleton<LevelManager>
                 {
                     int.TryParse(RandNum.Substring(i, 2), out strToInt);
                     intArray[index] = strToInt;
+                    if (index++ == 0)
+                        continue;
                     if (isCastleTile)
                     {
                         Debug.Log("Pakro Isko: " + gameObject.name);
@@ -358,7 +360,6 @@ public class LevelManager : Singleton<LevelManager>
                     TileIndex[intArray[1], intArray[0]].GetComponent<PolygonCollider2D>().enabled = false;
                     TileIndex[intArray[1], intArray[0]].GetComponent<TileScript>().isReserved = true;
                     TileIndex[intArray[1], intArray[0]].GetComponent<TileScript>().IsEmpty = false;
-                    index++;
                 }
                 randomRange += 1;
                 row += 1;
@@ -388,8 +389,9 @@ public class LevelManager : Singleton<LevelManager>
                 {
                     int.TryParse(RandNum.Substring(i, 2), out strToInt);
                     intArray[index] = strToInt;
+                    if (index++ == 0)
+                        continue;
                     TileIndex[intArray[1], intArray[0]].GetComponent<TileScript>().cantPlacable = true;
-                    index++;
                 }
                 randomRange += 1;
                 row += 1;

@@ -324,7 +324,7 @@ public class BuildingJobsTests
         Play.FinishTutorial();
         Play.Build(0, Play.FreeTile(0));
         int coins = lm.Coins;
-        foreach (var tile in new[] { Play.Tile(44, 5), Play.Tile(59, 5) })
+        foreach (var tile in new[] { Play.Tile(44, 6), Play.Tile(59, 5) })
         {
             Assert.True(tile.IsEmpty);
             Play.Click("ConstructionButton");

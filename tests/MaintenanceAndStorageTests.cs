@@ -233,7 +233,7 @@ public class MaintenanceAndStorageTests
     {
         NewGame();
         var b = Play.Build(3, Play.FreeTile(0));
-        var well = Play.Build(2, Play.Tile(48, 6));
+        var well = Play.Build(2, Play.Tile(48, 5));
         Host.Run(16f);
         var pos = b.transform.localPosition;
         Host.LongPress(b.gameObject, 0.6f);
@@ -246,7 +246,7 @@ public class MaintenanceAndStorageTests
         Assert.Equal(pos, b.transform.localPosition);
         Assert.False(Play.FreeTile(0).IsEmpty);
         Assert.True(Play.Tile(47, 5).IsEmpty);
-        Assert.Same(well.gameObject, Play.Tile(48, 6).occupiedBy);
+        Assert.Same(well.gameObject, Play.Tile(48, 5).occupiedBy);
         Assert.Equal(LevelManager.GameState.None, Play.LM._GameState);
     }
 

@@ -47,9 +47,8 @@ public class Numbers : MonoBehaviour {
 		
 		if (day > 0) 
 		{
-			// With zero hours the minutes are dropped too and a trailing space remains, e.g. 86460
-			// gives "1D ".
-			str = day.ToString() + "D " + (hour != 0 ? hour.ToString() + "H " + minute.ToString() + "M" : string.Empty);
+			// With zero hours the minutes still show, e.g. 86460 gives "1D 0H 1M".
+			str = day.ToString() + "D " + (hour != 0 || minute != 0 ? hour.ToString() + "H " + minute.ToString() + "M" : string.Empty);
 		}
 		else if(hour>0)
 		{

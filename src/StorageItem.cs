@@ -190,6 +190,8 @@ public class StorageItem : MonoBehaviour
     public void LoadStorageItems(XmlElement e)
     {
         ItemType = int.Parse(e.GetAttribute("ItemType"));
+        CategoryType = int.Parse(e.GetAttribute("CategoryType"));
+        UpgradeLevel = int.Parse(e.GetAttribute("UpgradedLevel"));
         QuantityCount = int.Parse(e.GetAttribute("Quantitiy"));
         SeedType = int.Parse(e.GetAttribute("SeedType"));
     }

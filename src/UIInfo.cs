@@ -123,7 +123,7 @@ public class UIInfo : Singleton<UIInfo> {
 	public void SetFarmPanelInfo(){ 
 		farmPlaneDuration.text = Numbers.SecToString (building.FarmPlaneDuration);
 		farmPlaneCoinsReward.text = "+" + building.CutCropsRewardCoins + "Coins";
-		cropImage = building.CropImg;
+		cropImage.sprite = building.CropImg.sprite;
 		speedupHarvestBtn.interactable = true; //use for disable /enable button
 		speedupHarvestBtn.GetComponent<CanvasGroup>().alpha = 1f;        //use for button visibility     
 		SetSpeedUpHarvestCost ();

@@ -41,6 +41,10 @@ public class Storage : Singleton<Storage>
     {
         if (Input.GetKeyDown(KeyCode.C))
         {
+            StorageItemsList.Clear();
+            foreach (GameObject parent in new GameObject[] { BuildingStorageParent, DecorStorageParent, PlantStorageParent })
+                foreach (Transform t in parent.transform)
+                    Destroy(t.gameObject);
             LoadStorage();
         }
     }

@@ -24,9 +24,11 @@ public class TreeManager : Singleton<TreeManager>
     // Update is called once per frame
     private void Update()
     {
-        // Pressing X reloads the tree file on demand.
+        // Pressing X reloads the tree file on demand, in place of the trees there are.
         if (Input.GetKeyDown(KeyCode.X))
         {
+            foreach (Transform tr in LevelManager.Instance.TreesRoot.transform)
+                Destroy(tr.gameObject);
             LoadGame();
         }
     }

@@ -170,7 +170,7 @@ public class DataControl : Singleton<DataControl>
 		XmlDocument xmlDoc = new XmlDocument();
 		xmlDoc.XmlResolver = null;
 		xmlDoc.Load(xmlFilePath);
-		Singleton<LevelManager>.Instance.tempBool = true;
+		Singleton<LevelManager>.Instance.placingExistingBuilding = true;
 		if (xmlDoc != null)
 		{                
 			XmlElement xmlItem = xmlDoc.DocumentElement;

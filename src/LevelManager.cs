@@ -147,7 +147,7 @@ public class LevelManager : Singleton<LevelManager>
     int strToInt;
     int i, j;
     Building prevBuildingObject;
-    public bool tempBool;
+    public bool placingExistingBuilding;
     #endregion
 
     #region Buildings / Decoration / Plantation Variables
@@ -517,7 +517,7 @@ public class LevelManager : Singleton<LevelManager>
             }
             if (canBuild)
             {
-                if (tempBool)
+                if (placingExistingBuilding)
                     selectedBuildingObject.GetComponent<SpriteRenderer>().color = Color.white;
                 for (int i = 0; i < tempBuildingObject.transform.GetChild(0).childCount; i++)
                 {
@@ -526,7 +526,7 @@ public class LevelManager : Singleton<LevelManager>
             }
             else
             {
-                if (tempBool)
+                if (placingExistingBuilding)
                     selectedBuildingObject.GetComponent<SpriteRenderer>().color = Color.red;
                 for (int i = 0; i < tempBuildingObject.transform.GetChild(0).childCount; i++)
                 {
@@ -722,7 +722,7 @@ public class LevelManager : Singleton<LevelManager>
             if (canBuild)
             {
                 _GameState = GameState.None;
-                tempBool = true;
+                placingExistingBuilding = true;
                 objectPicked = false;
                 buildingObj = Instantiate(ClickedBtn.TowerPrefab);
                 buildingObj.name = "placedBuilding";
@@ -1006,7 +1006,7 @@ public class LevelManager : Singleton<LevelManager>
             constructionButton.transform.GetChild(0).gameObject.SetActive(false);
         }
         Singleton<CameraController>.Instance.camPanningUse = false;
-        tempBool = false;
+        placingExistingBuilding = false;
         _BuildingStatus = BuildingStatus.CantPick;
         GameUIDisable();
         selectionPanel.SetActive(true);
@@ -1017,7 +1017,7 @@ public class LevelManager : Singleton<LevelManager>
     {
         if (!Singleton<LevelManager>.Instance.CheckIfInTutorialPhase())
         {
-            tempBool = true;
+            placingExistingBuilding = true;
             _BuildingStatus = BuildingStatus.CanPick;
             selectionPanel.SetActive(false);
             GameUIEnable();
@@ -1055,7 +1055,7 @@ public class LevelManager : Singleton<LevelManager>
     {
         if (!Singleton<LevelManager>.Instance.CheckIfInTutorialPhase())
         {
-            tempBool = false;
+            placingExistingBuilding = false;
             _BuildingStatus = BuildingStatus.CantPick;
             GameUIDisable();
             storagePanel.SetActive(true);
@@ -1064,7 +1064,7 @@ public class LevelManager : Singleton<LevelManager>
     }
     public void StorageClosed()
     {
-        tempBool = true;
+        placingExistingBuilding = true;
         _BuildingStatus = BuildingStatus.CanPick;
         storagePanel.SetActive(false);
         GameUIEnable();

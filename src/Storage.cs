@@ -176,7 +176,7 @@ public class Storage : Singleton<Storage>
         XmlDocument d = new XmlDocument();
         d.XmlResolver = null;
         d.Load(filePath);
-        Singleton<LevelManager>.Instance.tempBool = true;
+        Singleton<LevelManager>.Instance.placingExistingBuilding = true;
         if (d != null)
         {
             XmlElement root = d.DocumentElement;

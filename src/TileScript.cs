@@ -115,13 +115,13 @@ public class TileScript : MonoBehaviour
         if (LevelManager.Instance._GameState == LevelManager.GameState.PlaceBuilding)
         {
             Debug.Log("IsPointerOverUIObject :" + LevelManager.Instance.IsPointerOverUIObject());
-            // Reserved cells ignore clicks. tempBool is set to true by TreeManager.LoadGame, and
-            // while it is true, clicks do not open the placement panel.
+            // Reserved cells ignore clicks. placingExistingBuilding is set to true by
+            // TreeManager.LoadGame, and while it is true, clicks do not open the placement panel.
             if (!LevelManager.Instance.IsPointerOverUIObject() && !isReserved)
             {
                 print("Evtavio");
                 print("PlaceBuilding");
-                if (LevelManager.Instance.tempBool == false)
+                if (LevelManager.Instance.placingExistingBuilding == false)
                 {
                     Debug.Log("Enable3");
                     LevelManager.Instance.PlaceBuildingPanelEnable();

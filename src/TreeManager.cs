@@ -72,7 +72,7 @@ public class TreeManager : Singleton<TreeManager>
         doc.XmlResolver = null;
         doc.Load(path);
         // This sets the flag that stops TileScript clicks from opening the placement panel.
-        Singleton<LevelManager>.Instance.tempBool = true;
+        Singleton<LevelManager>.Instance.placingExistingBuilding = true;
 
         if (doc != null)
         {

@@ -347,11 +347,11 @@ public class Building : MonoBehaviour {
 	
 	[Space]
 	public int Sort;
-	public bool buildingBool;
+	public bool isPressed;
 	SpriteRenderer cropSP;
 	
 	float prevTime;
-	GameObject deletePanel;
+	GameObject panel;
 	int img = 1;
 	void Awake()
 	{
@@ -377,14 +377,13 @@ public class Building : MonoBehaviour {
 				UpgradeTimeLeft -= deltaTime;
 				TimeController.timeAfterLastRun = 0;
 				
-				float num = (UpgradeTimeLeft) / (UpgradeTimeTotal / 4);
-				int number = Mathf.CeilToInt (num);
+				int cropSpriteNo = Mathf.CeilToInt (UpgradeTimeLeft / (UpgradeTimeTotal / 4));
 				
-				number++;
+				cropSpriteNo++;
 				
 				
 				if (BuildingType == 29) {
-					transform.GetChild (2).GetComponent<SpriteRenderer> ().sprite = Resources.Load<Sprite> (Singleton<LevelManager>.Instance.seedsLocations [SeedType - 1] + number.ToString ());			
+					transform.GetChild (2).GetComponent<SpriteRenderer> ().sprite = Resources.Load<Sprite> (Singleton<LevelManager>.Instance.seedsLocations [SeedType - 1] + cropSpriteNo.ToString ());			
 				} else if (CategoryType == 1 && BuildingType != 2 && BuildingType != 30 && UpgradeLevel == 0) {
 					GetComponent<SpriteRenderer> ().enabled = false;
 					uiInfo.ConstructionGO.gameObject.SetActive (true);
@@ -524,7 +523,7 @@ public class Building : MonoBehaviour {
 		if(!IsCoinsReady && !Singleton<LevelManager>.Instance.IsPointerOverUIObject() && Singleton<LevelManager>.Instance._GameState == LevelManager.GameState.None && !Singleton<LevelManager>.Instance.buildingSelectedForPickUp)
 		{
 			Debug.Log ("IN");
-			buildingBool = true;
+			isPressed = true;
 			// pick
 			prevTime = Time.time;
 		}
@@ -540,7 +539,7 @@ public class Building : MonoBehaviour {
 		{
 			if(Singleton<LevelManager>.Instance._BuildingStatus == LevelManager.BuildingStatus.CanPick)
 			{
-				if(Time.time - prevTime > 0.4f && buildingBool && BuildingType != 50 && !InUpgrade && !IsDecomposedCompletely && !InMaintenance)
+				if(Time.time - prevTime > 0.4f && isPressed && BuildingType != 50 && !InUpgrade && !IsDecomposedCompletely && !InMaintenance)
 				{
 					Singleton<LevelManager>.Instance.longClick = true;
 				}
@@ -565,7 +564,7 @@ public class Building : MonoBehaviour {
 	{
 		if(!IsCoinsReady)
 		{
-			buildingBool = false;
+			isPressed = false;
 			prevTime = 0f;
 		}
 	}
@@ -603,7 +602,7 @@ public class Building : MonoBehaviour {
 					Debug.Log ("Main nai hun DON!");
 				}
 				
-				buildingBool = false;
+				isPressed = false;
 
 				
 			}
@@ -626,7 +625,7 @@ public class Building : MonoBehaviour {
 					
 					//panel
 					Singleton<LevelManager>.Instance.SelectBuildingOnShortClick(this);
-					deletePanel = Singleton<LevelManager>.Instance.deleteObjectPanel;
+					panel = Singleton<LevelManager>.Instance.deleteObjectPanel;
 					//PlacePanel
 					PlacePanel(false, false);
 				}
@@ -645,7 +644,7 @@ public class Building : MonoBehaviour {
 							Singleton<CameraController>.Instance.camPanningUse = false;
 							Singleton<LevelManager>.Instance.SelectBuildingOnShortClick(this);
 							GetComponent<BoxCollider2D>().enabled = false;
-							deletePanel = Singleton<LevelManager>.Instance.farmingPanel;
+							panel = Singleton<LevelManager>.Instance.farmingPanel;
 							if(Singleton<LevelManager>.Instance.CheckIfInTutorialPhase())
 							{
 								transform.Find("TutorialHint").GetComponent<SpriteRenderer>().enabled = false;
@@ -673,8 +672,8 @@ public class Building : MonoBehaviour {
 						info.SetFarmPanelInfo();
 						Singleton<LevelManager>.Instance.GameUIDisable();
 						
-						deletePanel = info.cropInfoPopup;
-						Singleton<LevelManager>.Instance.currentBuildingObj = deletePanel;
+						panel = info.cropInfoPopup;
+						Singleton<LevelManager>.Instance.currentBuildingObj = panel;
 						
 						//PlacePanel
 						PlacePanel(true, false);
@@ -697,13 +696,13 @@ public class Building : MonoBehaviour {
 						uiInfo.gameObject.SetActive(true);
 						if(inUpgrade)
 						{
-							deletePanel = uiInfo.ConstructionPopup;
-							Singleton<LevelManager>.Instance.currentBuildingObj = deletePanel;
+							panel = uiInfo.ConstructionPopup;
+							Singleton<LevelManager>.Instance.currentBuildingObj = panel;
 						}
 						else
 						{
-							deletePanel = uiInfo.UpgradePopup;
-							Singleton<LevelManager>.Instance.currentBuildingObj = deletePanel;
+							panel = uiInfo.UpgradePopup;
+							Singleton<LevelManager>.Instance.currentBuildingObj = panel;
 						}
 						if(uiInfo == null)
 						{
@@ -747,14 +746,14 @@ public class Building : MonoBehaviour {
 							
 							if(InUpgrade)
 							{
-								deletePanel = uiInfo.ConstructionPopup;
-								Singleton<LevelManager>.Instance.currentBuildingObj = deletePanel;
+								panel = uiInfo.ConstructionPopup;
+								Singleton<LevelManager>.Instance.currentBuildingObj = panel;
 								//PlacePanel
 							PlacePanel(true, false);
 							} else {
 								Debug.Log("Decompose");
-								deletePanel = uiInfo.DecomposePanel;
-								Singleton<LevelManager>.Instance.currentBuildingObj = deletePanel;
+								panel = uiInfo.DecomposePanel;
+								Singleton<LevelManager>.Instance.currentBuildingObj = panel;
 								PlacePanel(true, false);
 
 							}
@@ -764,7 +763,7 @@ public class Building : MonoBehaviour {
 						else if(buildingType == 50)
 						{
 							//panel
-							Debug.Log("tempPanel : " + deletePanel.name);
+							Debug.Log("tempPanel : " + panel.name);
 							PlacePanel(true, false);
 						}
 						
@@ -786,13 +785,13 @@ public class Building : MonoBehaviour {
 	{
 		this.isWorldSpaceCanvas = isWorldSpaceCanvas;
 		this.isFarmPanel = isFarmPanel;
-		screenToWorldPos = Camera.main.WorldToScreenPoint(GetComponent<Building>().baseTiles[0].transform.position);
-		Debug.Log("Name : " + GetComponent<Building>().baseTiles[0].name);
+		screenToWorldPos = Camera.main.WorldToScreenPoint(baseTiles[0].transform.position);
+		Debug.Log("Name : " + baseTiles[0].name);
 		
 		Debug.Log("screenToWorldPos : " + screenToWorldPos + "B_Name : " + BuildingName);
 		
 		//Hide Canvas
-		deletePanel.transform.localPosition = Vector3.zero;
+		panel.transform.localPosition = Vector3.zero;
 		
 		
 		Invoke("EnablePanel", 0.03f);
@@ -807,7 +806,7 @@ public class Building : MonoBehaviour {
 	public void EnablePanel()
 	{
 		Debug.Log("tempPanelPos : " + screenToWorldPos);
-		deletePanel.transform.position = screenToWorldPos;
+		panel.transform.position = screenToWorldPos;
 		Invoke("SetPositionOfPanel", 0.08f);
 	}
 	
@@ -824,17 +823,17 @@ public class Building : MonoBehaviour {
 			Debug.Log("In World!");
 			if (pos.x < 0.5f && pos.y < 0.5f) {
 				Debug.Log("I am at bottomLeft of the camera's view.");
-				deletePanel.transform.position = new Vector2 (screenToWorldPos.x + 75f, screenToWorldPos.y + 110f);
+				panel.transform.position = new Vector2 (screenToWorldPos.x + 75f, screenToWorldPos.y + 110f);
 				
 			} else if (pos.x < 0.5f && pos.y >= 0.5f) {
 				Debug.Log("I am at topLeft of the camera's view.");
-				deletePanel.transform.position = new Vector2 (screenToWorldPos.x + 75f, screenToWorldPos.y - 190f);
+				panel.transform.position = new Vector2 (screenToWorldPos.x + 75f, screenToWorldPos.y - 190f);
 			} else if (pos.x >= 0.5f && pos.y < 0.5f) {
 				Debug.Log("I am at bottomRight of the camera's view.");
-				deletePanel.transform.position = new Vector2 (screenToWorldPos.x - 220f, screenToWorldPos.y + 190f);
+				panel.transform.position = new Vector2 (screenToWorldPos.x - 220f, screenToWorldPos.y + 190f);
 			} else if (pos.x >= 0.5f && pos.y >= 0.5f) {
 				Debug.Log("I am at topRigth of the camera's view.");
-				deletePanel.transform.position = new Vector2 (screenToWorldPos.x - 171f, screenToWorldPos.y - 57f);
+				panel.transform.position = new Vector2 (screenToWorldPos.x - 171f, screenToWorldPos.y - 57f);
 			}
 
 		}
@@ -842,57 +841,57 @@ public class Building : MonoBehaviour {
 		{					
 			if (pos.x < 0.4f && pos.y < 0.2) {
 				Debug.Log("I am bottomLeft of the camera's view.");
-				deletePanel.transform.localPosition = new Vector3 (deletePanel.transform.localPosition.x + 153f, deletePanel.transform.localPosition.y + 155f, 0);
+				panel.transform.localPosition = new Vector3 (panel.transform.localPosition.x + 153f, panel.transform.localPosition.y + 155f, 0);
 
 			} else if (pos.x < 0.4f && pos.y > 0.65) {
 				Debug.Log("I am topLeft of the camera's view.");
-				deletePanel.transform.localPosition = new Vector3 (deletePanel.transform.localPosition.x + 181f, deletePanel.transform.localPosition.y - 153f, 0);
+				panel.transform.localPosition = new Vector3 (panel.transform.localPosition.x + 181f, panel.transform.localPosition.y - 153f, 0);
 			} else if (pos.x > 0.8f && pos.y < 0.2f) {
 				Debug.Log("I am bottomRight of the camera's view.");
-				deletePanel.transform.localPosition = new Vector3 (deletePanel.transform.localPosition.x - 173, deletePanel.transform.localPosition.y + 168f, 0);
+				panel.transform.localPosition = new Vector3 (panel.transform.localPosition.x - 173, panel.transform.localPosition.y + 168f, 0);
 				
 			} else if (pos.x > 0.8f && pos.y > 0.5f) {
 				Debug.Log("I am topRight of the camera's view.");
-				deletePanel.transform.localPosition = new Vector3 (deletePanel.transform.localPosition.x - 173f, deletePanel.transform.localPosition.y - 153f, 0);
+				panel.transform.localPosition = new Vector3 (panel.transform.localPosition.x - 173f, panel.transform.localPosition.y - 153f, 0);
 			} else if (pos.x < 0.4f) {
 				Debug.Log("I am left of the camera's view.");
-				deletePanel.transform.localPosition = new Vector3 (deletePanel.transform.localPosition.x + 173f, deletePanel.transform.localPosition.y + 25, 0);
+				panel.transform.localPosition = new Vector3 (panel.transform.localPosition.x + 173f, panel.transform.localPosition.y + 25, 0);
 				
 			} else if (pos.x > 0.8f) {
 				Debug.Log("I am right of the camera's view.");
-				deletePanel.transform.localPosition = new Vector3 (deletePanel.transform.localPosition.x - 173, deletePanel.transform.localPosition.y + 100, 0);
+				panel.transform.localPosition = new Vector3 (panel.transform.localPosition.x - 173, panel.transform.localPosition.y + 100, 0);
 				
 			} else if (pos.y < 0.2) {
 				Debug.Log("I am below the camera's view.");
-				deletePanel.transform.localPosition = new Vector3 (deletePanel.transform.localPosition.x - 189f, deletePanel.transform.localPosition.y + 134f, 0);
+				panel.transform.localPosition = new Vector3 (panel.transform.localPosition.x - 189f, panel.transform.localPosition.y + 134f, 0);
 			} else if (pos.y > 0.65f) {
 				Debug.Log("I am above the camera's view.");
-				deletePanel.transform.localPosition = new Vector3 (deletePanel.transform.localPosition.x - 192, deletePanel.transform.localPosition.y - 198f, 0);
+				panel.transform.localPosition = new Vector3 (panel.transform.localPosition.x - 192, panel.transform.localPosition.y - 198f, 0);
 			} else {
 				Debug.Log("I am at center of the camera's view.");
-				deletePanel.transform.localPosition = new Vector3 (deletePanel.transform.localPosition.x - 191, deletePanel.transform.localPosition.y + 9f, 0);
+				panel.transform.localPosition = new Vector3 (panel.transform.localPosition.x - 191, panel.transform.localPosition.y + 9f, 0);
 			}
 			
 		}
 			//object in bottom left corner
 			else if (pos.x < 0.5f && pos.y < 0.5f) {
 				Debug.Log("I am at bottomLeft of the camera's view.");
-				deletePanel.transform.localPosition = new Vector3 (deletePanel.transform.localPosition.x + 145, deletePanel.transform.localPosition.y + 50, 0);
+				panel.transform.localPosition = new Vector3 (panel.transform.localPosition.x + 145, panel.transform.localPosition.y + 50, 0);
 				
 			} else if (pos.x < 0.5f && pos.y >= 0.5f) { //object in top left corner
 				Debug.Log("I am at topLeft of the camera's view.");
-				deletePanel.transform.localPosition = new Vector3 (deletePanel.transform.localPosition.x + 132, deletePanel.transform.localPosition.y - 78f, 0);
+				panel.transform.localPosition = new Vector3 (panel.transform.localPosition.x + 132, panel.transform.localPosition.y - 78f, 0);
 				
 			} else if (pos.x >= 0.5f && pos.y < 0.5f) { //object in bottom right corner
 				Debug.Log("I am at bottomRight of the camera's view.");
-				deletePanel.transform.localPosition = new Vector3 (deletePanel.transform.localPosition.x - 152, deletePanel.transform.localPosition.y + 50, 0);
+				panel.transform.localPosition = new Vector3 (panel.transform.localPosition.x - 152, panel.transform.localPosition.y + 50, 0);
 				
 			} else if (pos.x >= 0.5f && pos.y >= 0.5f) { //object in top right corner
 				Debug.Log("I am at topRigth of the camera's view.");
-				deletePanel.transform.localPosition = new Vector3 (deletePanel.transform.localPosition.x - 127, deletePanel.transform.localPosition.y - 82, 0);
+				panel.transform.localPosition = new Vector3 (panel.transform.localPosition.x - 127, panel.transform.localPosition.y - 82, 0);
 			}
 		
-		Singleton<LevelManager>.Instance.PanelEnable(deletePanel);
+		Singleton<LevelManager>.Instance.PanelEnable(panel);
 	}
 	
 	public void UpgradeEnd()

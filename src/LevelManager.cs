@@ -144,7 +144,7 @@ public class LevelManager : Singleton<LevelManager>
 
     #region Common Variables
     string str;
-    int strToInt;
+    int parsedCoord;
     int i, j;
     Building prevBuildingObject;
     public bool placingExistingBuilding;
@@ -207,7 +207,7 @@ public class LevelManager : Singleton<LevelManager>
     public Image overallHappinessTopBarImage;
     static int happiness;
     static int production;
-    int[] intArray = new int[2];
+    int[] tileCoords = new int[2];
     [SerializeField]
     float satisfactionLevel;
     public Image topBarSatisfactionImg;
@@ -241,7 +241,7 @@ public class LevelManager : Singleton<LevelManager>
         DropBuilding();
     }
     /// <summary>
-    /// Setp 1 Level to be created
+    /// Creates the level: the tile grid, its blocked areas and, on a first start, the wild trees.
     /// </summary>
     public void CreateLevel()
     {
@@ -259,15 +259,12 @@ public class LevelManager : Singleton<LevelManager>
         TileIndex = new TileScript[mapX, mapY];
         OrderSprites = new int[mapX, mapY];
 
-        Vector3 landStart;
-        Vector3 worldStart = Vector3.zero;
-        worldStart = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width / 2, Screen.height / 2));
+        Vector3 worldStart = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width / 2, Screen.height / 2));
 
         float x = 0;
 
         float tileX = 0;
         float tileY = 0;
-        float zPos = 0;
 
         int highestOrder = 15000;
 
@@ -332,36 +329,36 @@ public class LevelManager : Singleton<LevelManager>
         int col = 0;
         while (col < xLimit)
         {
-            int randomRange = range;
+            int tileCode = range;
             while (row < yLimit)
             {
-                string RandNum;
+                string tileCodeText;
                 if (range < 1000)
-                    RandNum = "0" + randomRange.ToString();
+                    tileCodeText = "0" + tileCode.ToString();
                 else
-                    RandNum = randomRange.ToString();
+                    tileCodeText = tileCode.ToString();
                 int index = 0;
-                for (int i = 0; i < RandNum.Length; i += 2)
+                for (int i = 0; i < tileCodeText.Length; i += 2)
                 {
-                    int.TryParse(RandNum.Substring(i, 2), out strToInt);
-                    intArray[index] = strToInt;
+                    int.TryParse(tileCodeText.Substring(i, 2), out parsedCoord);
+                    tileCoords[index] = parsedCoord;
                     if (index++ == 0)
                         continue;
                     if (isCastleTile)
                     {
                         Debug.Log("Pakro Isko: " + gameObject.name);
-                        if (TileIndex[intArray[1], intArray[0]].transform.childCount == 0)
+                        if (TileIndex[tileCoords[1], tileCoords[0]].transform.childCount == 0)
                         {
                             GameObject obj = Instantiate(tilePrefabs[1]);
-                            obj.transform.SetParent(TileIndex[intArray[1], intArray[0]].transform);
+                            obj.transform.SetParent(TileIndex[tileCoords[1], tileCoords[0]].transform);
                             obj.transform.localPosition = Vector2.zero;
                         }
                     }
-                    TileIndex[intArray[1], intArray[0]].GetComponent<PolygonCollider2D>().enabled = false;
-                    TileIndex[intArray[1], intArray[0]].GetComponent<TileScript>().isReserved = true;
-                    TileIndex[intArray[1], intArray[0]].GetComponent<TileScript>().IsEmpty = false;
+                    TileIndex[tileCoords[1], tileCoords[0]].GetComponent<PolygonCollider2D>().enabled = false;
+                    TileIndex[tileCoords[1], tileCoords[0]].GetComponent<TileScript>().isReserved = true;
+                    TileIndex[tileCoords[1], tileCoords[0]].GetComponent<TileScript>().IsEmpty = false;
                 }
-                randomRange += 1;
+                tileCode += 1;
                 row += 1;
             }
             row = 0;
@@ -376,24 +373,24 @@ public class LevelManager : Singleton<LevelManager>
         int col = 0;
         while (col < xLimit)
         {
-            int randomRange = range;
+            int tileCode = range;
             while (row < yLimit)
             {
-                string RandNum;
+                string tileCodeText;
                 if (range < 1000)
-                    RandNum = "0" + randomRange.ToString();
+                    tileCodeText = "0" + tileCode.ToString();
                 else
-                    RandNum = randomRange.ToString();
+                    tileCodeText = tileCode.ToString();
                 int index = 0;
-                for (int i = 0; i < RandNum.Length; i += 2)
+                for (int i = 0; i < tileCodeText.Length; i += 2)
                 {
-                    int.TryParse(RandNum.Substring(i, 2), out strToInt);
-                    intArray[index] = strToInt;
+                    int.TryParse(tileCodeText.Substring(i, 2), out parsedCoord);
+                    tileCoords[index] = parsedCoord;
                     if (index++ == 0)
                         continue;
-                    TileIndex[intArray[1], intArray[0]].GetComponent<TileScript>().cantPlacable = true;
+                    TileIndex[tileCoords[1], tileCoords[0]].GetComponent<TileScript>().cantPlacable = true;
                 }
-                randomRange += 1;
+                tileCode += 1;
                 row += 1;
             }
             row = 0;
@@ -770,8 +767,7 @@ public class LevelManager : Singleton<LevelManager>
                             d.transform.GetChild(0).GetChild(2).GetComponent<SpriteRenderer>().sortingOrder = order + 1;
                         }
 
-                        var document3 = building.uiInfo.ProgressBar.gameObject;
-                        document3.gameObject.SetActive(true);
+                        building.uiInfo.ProgressBar.SetActive(true);
 
                         if (Singleton<ObjectivesManager>.Instance.CheckForObjectiveNoValidity())
                         {
@@ -1110,8 +1106,7 @@ public class LevelManager : Singleton<LevelManager>
         SpriteRenderer renderer = g.GetComponent<SpriteRenderer>();
         if (building.UpgradeTimeLeft > 0)
         {
-            var document = building.uiInfo.ProgressBar.gameObject;
-            document.SetActive(true);
+            building.uiInfo.ProgressBar.SetActive(true);
         }
         if (building.CategoryType == 1)
         {
@@ -1204,11 +1199,8 @@ public class LevelManager : Singleton<LevelManager>
         PlaceBuildingFromDeletePanel(farmingPanel);
         selectedBuildingObject.transform.GetChild(2).gameObject.SetActive(true);
         selectedBuildingObject.InUpgrade = true;
-        var document = selectedBuildingObject.uiInfo.ProgressBar.gameObject;
-        int order = selectedBuildingObject.GetComponent<SpriteRenderer>().sortingOrder;
-        document.gameObject.SetActive(true); ;
-        UIInfo uiInfo = selectedBuildingObject.uiInfo;
-        Singleton<RewardAnimation>.Instance.EnableRewardAnimation(uiInfo, 13);
+        selectedBuildingObject.uiInfo.ProgressBar.SetActive(true);
+        Singleton<RewardAnimation>.Instance.EnableRewardAnimation(selectedBuildingObject.uiInfo, 13);
         _BuildingStatus = BuildingStatus.CanPick;
         if (Singleton<LevelManager>.Instance.CheckIfInTutorialPhase())
         {
@@ -1225,18 +1217,15 @@ public class LevelManager : Singleton<LevelManager>
 
         if (seedType != 0)
         {
-            SpriteRenderer renderer = g.GetComponent<SpriteRenderer>();
             GameObject child = g.transform.GetChild(2).gameObject;
-            SpriteRenderer renderer2 = child.GetComponent<SpriteRenderer>();
             Debug.Log("seedType :" + seedType + "->" + seedsLocations[seedType - 1] + "1");
             Debug.Log("UpgradeTimeLeft :" + building.UpgradeTimeLeft);
-            renderer2.sprite = Resources.Load<Sprite>(seedsLocations[seedType - 1] + "1");
+            child.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>(seedsLocations[seedType - 1] + "1");
             building.uiInfo.cropImage.sprite = CropPopupSprites[building.CropId];
 
             if (building.UpgradeTimeLeft > 0)
             {
-                var document = building.uiInfo.ProgressBar.gameObject;
-                document.SetActive(true);
+                building.uiInfo.ProgressBar.SetActive(true);
             }
             StartCoroutine(Sort(child));
         }
@@ -1379,7 +1368,7 @@ public class LevelManager : Singleton<LevelManager>
     #endregion
 
 
-    #region wawa
+    #region Happiness Totals
     public int BuildingTotalHappiness
     {
         get { return buildingTotalHappiness; }
@@ -1429,7 +1418,7 @@ public class LevelManager : Singleton<LevelManager>
             Building building = BuildingsRoot.transform.GetChild(i).GetComponent<Building>();
             sum += building.UpgradeLevel;
         }
-        SatisfactionLevel = (float)sum / (float)childCount;
+        SatisfactionLevel = (float)sum / childCount;
 
         int satVal = Mathf.RoundToInt(SatisfactionLevel);
 
@@ -1446,22 +1435,22 @@ public class LevelManager : Singleton<LevelManager>
     {
         if (CheckForMaxLevel())
         {
-            int a = Constants.TARGET_FOR_EACH_LEVEL[LevelNo];
-            float fillValueLessGreater = 0;
-            if (CurrentXP < a)
-                fillValueLessGreater = (float)CurrentXP / (float)a;
-            if (CurrentXP >= a)
+            int targetXp = Constants.TARGET_FOR_EACH_LEVEL[LevelNo];
+            float fillValue = 0;
+            if (CurrentXP < targetXp)
+                fillValue = (float)CurrentXP / targetXp;
+            if (CurrentXP >= targetXp)
             {
-                int xps = CurrentXP - a;
+                int extraXp = CurrentXP - targetXp;
                 LevelNo += 1;
-                CurrentXP = xps;
+                CurrentXP = extraXp;
                 if (CheckForMaxLevel())
-                    fillValueLessGreater = (float)CurrentXP / (float)Constants.TARGET_FOR_EACH_LEVEL[LevelNo];
-                Debug.Log("fillValueLessGreater : " + fillValueLessGreater);
+                    fillValue = (float)CurrentXP / Constants.TARGET_FOR_EACH_LEVEL[LevelNo];
+                Debug.Log("fillValueLessGreater : " + fillValue);
                 if (CheckForMaxLevel())
                     UnlockItems();
             }
-            xpBar.fillAmount = fillValueLessGreater;
+            xpBar.fillAmount = fillValue;
             SetHappiness();
         }
         Singleton<DataControl>.Instance.SaveGame();
@@ -1487,9 +1476,7 @@ public class LevelManager : Singleton<LevelManager>
     private string[] ReadText()
     {
         TextAsset txtFile = Resources.Load("Level") as TextAsset;
-        string na = txtFile.text;
-        string na1 = na.Replace(Environment.NewLine, string.Empty);
-        return na1.Split('-');
+        return txtFile.text.Replace(Environment.NewLine, string.Empty).Split('-');
     }
     private void HandleEscape()
     {
@@ -1569,7 +1556,7 @@ public class LevelManager : Singleton<LevelManager>
         }
         else
         {
-            textItem.color = (Color)color;
+            textItem.color = color;
         }
     }
 
@@ -1676,8 +1663,7 @@ public class LevelManager : Singleton<LevelManager>
         tempBuildingObject = go;
         selectedBuildingObject = go.GetComponent<Building>();
 
-        Building b = go.GetComponent<Building>();
-        return b;
+        return go.GetComponent<Building>();
     }
     public bool IsPointerOverUIObject()
     {
@@ -1690,8 +1676,7 @@ public class LevelManager : Singleton<LevelManager>
 
     public UIInfo getUIComponent(GameObject obj)
     {
-        UIInfo info = obj.transform.Find("UIBuilding").GetComponent<UIInfo>();
-        return info;
+        return obj.transform.Find("UIBuilding").GetComponent<UIInfo>();
     }
 
     public void HideAllPopups()

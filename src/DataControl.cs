@@ -54,9 +54,9 @@ public class DataControl : Singleton<DataControl>
 
 		//***Tutorial
 		xmlDoc.DocumentElement.RemoveAll();
-		XmlElement elmData_0 = xmlDoc.CreateElement("IsTutorial");
-		elmData_0.SetAttribute("value", Singleton<LevelManager>.Instance.IsTutorial.ToString());
-		xmlDoc.DocumentElement.AppendChild(elmData_0);
+		XmlElement elmData_IsTutorial = xmlDoc.CreateElement("IsTutorial");
+		elmData_IsTutorial.SetAttribute("value", Singleton<LevelManager>.Instance.IsTutorial.ToString());
+		xmlDoc.DocumentElement.AppendChild(elmData_IsTutorial);
 
 		//***Time
 		XmlElement elmData_TimeSave = xmlDoc.CreateElement("Time");
@@ -261,8 +261,8 @@ public class DataControl : Singleton<DataControl>
 				else if (el.Name == "Building")
 				{
 					int type = int.Parse(el.GetAttribute("Type"));
-					int upgradelvelValue = int.Parse(el.GetAttribute("UpgradeLevel"));
-					Building building = Singleton<LevelManager>.Instance.BuildingAdd(type, upgradelvelValue);
+					int upgradeLevel = int.Parse(el.GetAttribute("UpgradeLevel"));
+					Building building = Singleton<LevelManager>.Instance.BuildingAdd(type, upgradeLevel);
 					building.LoadBuildings(el);
 				}
 

@@ -3,12 +3,12 @@ using UnityEngine;
 public class Hover : Singleton<Hover>
 {
 
-	private SpriteRenderer spriteRederer;
+	private SpriteRenderer spriteRenderer;
 	
 	// Use this for initialization
 	void Start()
 	{
-		spriteRederer = this.GetComponent<SpriteRenderer>();
+		spriteRenderer = this.GetComponent<SpriteRenderer>();
 	}
 
 	void Update()
@@ -18,7 +18,7 @@ public class Hover : Singleton<Hover>
 
 	void FollowMouse()
 	{
-		if (spriteRederer.enabled)
+		if (spriteRenderer.enabled)
 		{
 			transform.position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			transform.position = new Vector3(transform.position.x, transform.position.y, 0);
@@ -27,12 +27,12 @@ public class Hover : Singleton<Hover>
 
 	public void Activate(Sprite sprite)
 	{
-		spriteRederer.sprite = sprite;
-		spriteRederer.enabled = true;
+		spriteRenderer.sprite = sprite;
+		spriteRenderer.enabled = true;
 	}
 
 	public void Deactivate()
 	{
-		spriteRederer.enabled = false;
+		spriteRenderer.enabled = false;
 	}
 }

@@ -38,7 +38,6 @@ public class LoadingScreen : MonoBehaviour {
 			// seconds after that.
 			if (bar.transform.localPosition.x < -4) 
 			{
-				Vector3 temp = bar.transform.localPosition;
 				bar.transform.Translate(Vector3.right*Time.deltaTime*speed);
 			}
 			else

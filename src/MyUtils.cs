@@ -37,7 +37,6 @@ public class MyUtils : MonoBehaviour {
 		}
 		else {
 			string path = Application.dataPath;
-			string path2 = Application.persistentDataPath;
 			// Other platforms use the parent directory of dataPath.
 			path = path.Substring(0, path.LastIndexOf('/'));
 			return Path.Combine(path, filename);

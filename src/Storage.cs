@@ -150,17 +150,17 @@ public class Storage : Singleton<Storage>
         {
                 return;
         }
-        string filePath1 = MyUtils.pathForDocumentsFile(configFilename);
-        XmlDocument d1 = new XmlDocument();
-        d1.LoadXml("<item><name>player</name></item>");
+        string filePath = MyUtils.pathForDocumentsFile(configFilename);
+        XmlDocument doc = new XmlDocument();
+        doc.LoadXml("<item><name>player</name></item>");
         
         Debug.Log("Count1 : " + Singleton<Storage>.Instance.StorageItemsList.Count);
         for (int i = 0; i < Singleton<Storage>.Instance.StorageItemsList.Count; i++)
         {
-                Singleton<Storage>.Instance.StorageItemsList[i].SaveStorageItems(d1);
+                Singleton<Storage>.Instance.StorageItemsList[i].SaveStorageItems(doc);
         }
 
-        d1.Save(filePath1);
+        doc.Save(filePath);
 
     }
 
@@ -285,9 +285,9 @@ public class Storage : Singleton<Storage>
         {
             for (int i = 0; i < Singleton<Storage>.Instance.StorageItemsList.Count; i++)
             {
-                StorageItem si1 = Singleton<Storage>.Instance.StorageItemsList[i];
+                StorageItem listedItem = Singleton<Storage>.Instance.StorageItemsList[i];
 
-                if (si1.ItemType == si.ItemType && si1.UpgradeLevel == si.UpgradeLevel)
+                if (listedItem.ItemType == si.ItemType && listedItem.UpgradeLevel == si.UpgradeLevel)
                 {
                     if (isAdd)
                     {

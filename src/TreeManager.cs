@@ -87,8 +87,8 @@ public class TreeManager : Singleton<TreeManager>
                 if (node.Name == "Building")
                 {
                     int type = int.Parse(node.GetAttribute("Type"));
-                    int upradationLevel = int.Parse(node.GetAttribute("UpgradeLevel"));
-                    Building tower = Singleton<LevelManager>.Instance.BuildingAdd(type, upradationLevel);
+                    int upgradeLevel = int.Parse(node.GetAttribute("UpgradeLevel"));
+                    Building tower = Singleton<LevelManager>.Instance.BuildingAdd(type, upgradeLevel);
                     tower.LoadBuildings(node);
                 }
             }

@@ -168,8 +168,8 @@ public class UIInfo : Singleton<UIInfo> {
 			} else {
 				Debug.Log ("childCount :" + building.transform.childCount);
 			}
-			GameObject twoWheelCart = building.transform.Find ("upperTree").gameObject;
-			twoWheelCart.GetComponent<Animator> ().enabled = true;
+			GameObject upperTree = building.transform.Find ("upperTree").gameObject;
+			upperTree.GetComponent<Animator> ().enabled = true;
 			building.transform.Find ("UIBuilding").GetComponent<Canvas> ().enabled = false;
 			Singleton<CameraController>.Instance.camPanningUse = true;
 			StartCoroutine (FadeOutTree ());

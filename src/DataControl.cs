@@ -140,8 +140,8 @@ public class DataControl : Singleton<DataControl>
 		{
 			if (child.GetComponent<Building>() != null)
 			{
-				Building mb = child.GetComponent<Building>();
-				mb.SaveBuildings(xmlDoc);
+				Building building = child.GetComponent<Building>();
+				building.SaveBuildings(xmlDoc);
 			}
 		}
 		xmlDoc.Save(xmlFilePath);

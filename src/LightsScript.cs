@@ -6,11 +6,11 @@ using UnityEngine;
 
 public class LightsScript : MonoBehaviour {
 
-	float alpha = 0;
+	float topAlpha = 0;
 	bool isLight = false;
 	public GameObject sideLight;
 	public GameObject topLight;
-	float alpha2 = 1;
+	float sideAlpha = 1;
 	void Start () {
 		InvokeRepeating("SideLightStart", 0.2f, 0.2f);
 	}
@@ -23,24 +23,24 @@ public class LightsScript : MonoBehaviour {
 	public void SideLightStart()
 	{
 		if (isLight == false) {
-						if (alpha < 1f) {
+						if (topAlpha < 1f) {
 								// The colour is written before the step, so each frame shows the
 								// value from the previous tick.
-								topLight.GetComponent<SpriteRenderer> ().color = new Color (1, 1, 1, alpha);
-								sideLight.GetComponent<SpriteRenderer> ().color = new Color (1, 1, 1, alpha2);
-								alpha += .1f;
-								alpha2-=.1f;
+								topLight.GetComponent<SpriteRenderer> ().color = new Color (1, 1, 1, topAlpha);
+								sideLight.GetComponent<SpriteRenderer> ().color = new Color (1, 1, 1, sideAlpha);
+								topAlpha += .1f;
+								sideAlpha-=.1f;
 						}
 						else
 							isLight=true;
 				}
 		else if (isLight == true) 
 		{
-			if (alpha > 0f) {
-				topLight.GetComponent<SpriteRenderer> ().color = new Color (1, 1, 1, alpha);
-				sideLight.GetComponent<SpriteRenderer> ().color = new Color (1, 1, 1, alpha2);
-				alpha -= .1f;
-				alpha2+=.1f;
+			if (topAlpha > 0f) {
+				topLight.GetComponent<SpriteRenderer> ().color = new Color (1, 1, 1, topAlpha);
+				sideLight.GetComponent<SpriteRenderer> ().color = new Color (1, 1, 1, sideAlpha);
+				topAlpha -= .1f;
+				sideAlpha+=.1f;
 			}
 			else
 				isLight=false;

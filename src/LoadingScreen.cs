@@ -92,14 +92,14 @@ public class LoadingScreen : MonoBehaviour {
 	public void LoadHints()
 	{
 		 Debug.Log ("Length : " + PlayerPrefs.GetInt ("HintNo"));
-		int num = PlayerPrefs.GetInt ("HintNo");
+		int hintNo = PlayerPrefs.GetInt ("HintNo");
 		// HintNo is stored one ahead and wraps to 0 at the array length, so each run shows the
 		// next hint in turn.
-		hintText.text = hints [num];
-		num++;
-		Debug.Log ("num :" + num);
-		PlayerPrefs.SetInt ("HintNo", num);
-		if (num >= hints.Length) 
+		hintText.text = hints [hintNo];
+		hintNo++;
+		Debug.Log ("num :" + hintNo);
+		PlayerPrefs.SetInt ("HintNo", hintNo);
+		if (hintNo >= hints.Length) 
 		{
 			PlayerPrefs.SetInt("HintNo",0);
 		}

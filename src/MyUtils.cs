@@ -73,9 +73,8 @@ public class MyUtils : MonoBehaviour {
 
 	public static bool GetBool(string key)
 	{
-		int temp = PlayerPrefs.GetInt (key);
 		// Only a stored 1 reads as true; a key that was never set returns 0 and so reads false.
-		if (temp == 1)
+		if (PlayerPrefs.GetInt (key) == 1)
 						return true;
 				else
 						return false;

@@ -41,7 +41,6 @@ public class Numbers : MonoBehaviour {
 			remSec -= minute*NO_OF_SEC_IN_MIN;
 			
 		}
-		int sec1 = remSec;
 		
 		
 		
@@ -56,13 +55,13 @@ public class Numbers : MonoBehaviour {
 		}
 		else if(minute>0)
 		{
-			str = minute.ToString() + "M " + (sec1 != 0 ? sec1.ToString() + "S" : string.Empty);
+			str = minute.ToString() + "M " + (remSec != 0 ? remSec.ToString() + "S" : string.Empty);
 		}
 		else
 		{
 			// Zero gives "0S"; negative input never passes the > 0 checks and prints the raw
 			// value, e.g. -90 gives "-90S".
-			str = sec1.ToString()+"S";
+			str = remSec.ToString()+"S";
 		}
 		return str;
 	}

@@ -301,31 +301,31 @@ public class TowerBtn : MonoBehaviour
     /// </summary>
     public static string SecToString(int sec)
     {
-        int temp = sec;
-        int days = temp / (24 * 3600);
+        int remaining = sec;
+        int days = remaining / (24 * 3600);
 
         if (days > 0)
         {
             // Each step takes away only what the larger unit used, so later divisions work on the
             // remainder.
-            temp -= days * 24 * 3600;
+            remaining -= days * 24 * 3600;
         }
 
-        int hours = temp / 3600;
+        int hours = remaining / 3600;
 
         if (hours > 0)
         {
-            temp -= hours * 3600;
+            remaining -= hours * 3600;
         }
 
-        int minutes = temp / 60;
+        int minutes = remaining / 60;
 
         if (minutes > 0)
         {
-            temp -= minutes * 60;
+            remaining -= minutes * 60;
         }
 
-        int seconds = temp;
+        int seconds = remaining;
 
         if (days > 0)
         {
